@@ -101,7 +101,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 			EIndexListFactorySide parseStartSide;
 
 			//when no side is given, a leading "," selects appending from the left
-			if (side == EIndexListFactorySide.OverrideNone)
+			if (side == EIndexListFactorySide.Default)
 			{
 				if (str[strOffset] == ',')
 				{

@@ -1489,6 +1489,32 @@ namespace Intel.DAL.Common.BinaryUtilities
             }
             return ret;
         }
+        /// <summary>
+        /// Removes removeCount indices starting at the (zero-based) position n.  A range that holds
+        /// the removed run is split, and the ranges left on both sides of it are joined where they touch.
+        /// </summary>
+        /// <returns>Returns false, changing nothing, if the run does not lie within the list.</returns>
+        public override bool RemoveAt(long n, long removeCount)
+        {
+            if (n < 0 || removeCount <= 0 || n + removeCount > count)
+                return false;
+            List<IndexRange64> oldRanges = ranges;
+            long end = n + removeCount;     // position just past the removed run
+            long position = 0;
+            ranges = new List<IndexRange64>(oldRanges.Count + 1);
+            count = 0;
+            foreach (IndexRange64 range in oldRanges)
+            {
+                long step = range.first <= range.last ? 1 : -1;
+                long rangeW = Math.Abs(range.last - range.first) + 1;
+                if (n > position)           // the part of the range before the run
+                    AppendRange(range.first, range.first + step * (Math.Min(n - position, rangeW) - 1));
+                if (position + rangeW > end) // the part of the range after the run
+                    AppendRange(range.first + step * Math.Max(end - position, 0), range.last);
+                position += rangeW;
+            }
+            return true;
+        }
 
         #endregion // Operators
 
