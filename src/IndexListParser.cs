@@ -103,7 +103,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 			//when no side is given, a leading "," selects appending from the left
 			if (side == EIndexListFactorySide.Default)
 			{
-				if (str[strOffset] == ',')
+				if (strOffset < strLen && str[strOffset] == ',')
 				{
 					parseStartSide = EIndexListFactorySide.OverrideLeft;
 					strOffset++;

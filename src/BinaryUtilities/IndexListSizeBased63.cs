@@ -264,7 +264,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override int GetHashCode()
         {
-            return checked((int)this.last + 1);
+            return unchecked((int)this.last + 1);
         }
 
         public override IndexList GetIntersectionWith(IndexList list)

@@ -1467,7 +1467,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 					ranges.RemoveAt(rangeIndex);
 
 					// Move to the next range
-					if ( rangeIndex < (ranges.Count-1) ) {
+					if ( rangeIndex < ranges.Count ) {
 					rangeCount = Math.Abs(ranges[rangeIndex].first-ranges[rangeIndex].last)+1;
 					}
 		
@@ -1555,7 +1555,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 					ranges.RemoveAt(rangeIndex);
 
 					// Move to the next range
-					if ( rangeIndex < (ranges.Count-1) ) {
+					if ( rangeIndex < ranges.Count ) {
 						rangeCount = Math.Abs(ranges[rangeIndex].first-ranges[rangeIndex].last)+1;
 					}
 				}

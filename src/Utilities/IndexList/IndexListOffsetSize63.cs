@@ -65,13 +65,13 @@ namespace Intel.DAL.Common.BinaryUtilities
                 {
                     if (ints.Length == 1)
                     {
-                        start = DalConvert.ToI32(ints[0]);
+                        start = (long)DalConvert.ToU64(ints[0]);
                         size = 1;
                     }
                     else
                     {
-                        long left = DalConvert.ToI32(ints[1]);
-                        long right = DalConvert.ToI32(ints[0]);
+                        long left = (long)DalConvert.ToU64(ints[1]);
+                        long right = (long)DalConvert.ToU64(ints[0]);
 
                         // Switch values around
                         if (left > right)
@@ -1170,7 +1170,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             for (int i = 0; i < (last - first + 1); ++i)
             {
-                array.SetValue(this[i], i + index);
+                array.SetValue(this[(long)i], i + index);
             }
         }
 

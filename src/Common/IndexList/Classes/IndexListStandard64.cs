@@ -131,7 +131,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         // factory and string construction
         public IndexListStandard63(string strIndices)
         {
-            this.InitFromString(strIndices, EIndexListFactorySide.OverrideRight);
+            this.InitFromString(strIndices, EIndexListFactorySide.Default);
         }
 
         public IndexListStandard63(string strIndices, EIndexListFactorySide startSide)
@@ -143,7 +143,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         public IndexListStandard63(LongIndexRange range)
         {
             this.ranges = new List<LongIndexRange>(1) { range };
-            this.count = checked((int)Math.Abs(range.last - range.first) + 1);
+            this.count = Math.Abs(range.last - range.first) + 1;
         }
 
         // collection of indices
@@ -161,7 +161,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             ranges = new List<LongIndexRange>();
             foreach (var n in indices)
             {
-                var l = (int)n;
+                var l = n;
                 AppendIndex(l);
             }
         }
@@ -453,14 +453,14 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             for (int r = 0; r < ranges.Count; r++)
             {
-                int rangeCount;
+                long rangeCount;
                 long rangeFirst = ranges[r].first;
                 long rangeLast = ranges[r].last;
 
                 //! normal (_mathematical_) semantics, where we count up
                 if (rangeFirst <= rangeLast)
                 {
-                    rangeCount = checked((int)(rangeLast - rangeFirst) + 1);
+                    rangeCount = rangeLast - rangeFirst + 1;
                     if (n < rangeCount)
                     {
                         return rangeFirst + n;
@@ -468,7 +468,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                 }
                 else // has a negative slope, so counting down
                 {
-                    rangeCount = checked((int)(rangeFirst - rangeLast) + 1);
+                    rangeCount = rangeFirst - rangeLast + 1;
                     if (n < rangeCount)
                     {
                         return rangeFirst - n;
@@ -679,7 +679,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             settings.IndexSize = EIndexListFactoryIndexSize.Only63;
             IndexList parse = IndexListFactory.CreateIndexList(strIndices, settings);
 
-            foreach (var r in parse.AsRangeEnumerable())
+            foreach (var r in parse.AsLongRangeEnumerable())
             {
                 this.AppendRange(r.first, r.last);
             }
@@ -1527,7 +1527,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                     ranges.RemoveAt(rangeNumber);
 
                     // make sure we aren't past the last range before calling size()
-                    if (rangeNumber < (ranges.Count - 1))
+                    if (rangeNumber < ranges.Count)
                     {
                         rangeSize = Math.Abs(ranges[rangeNumber].first - ranges[rangeNumber].last) + 1;
                     }
@@ -1595,7 +1595,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                     removed += rangeSize;
                     ranges.RemoveAt(rangeNumber);
                     // make sure we aren't past the last range before calling size()
-                    if (rangeNumber < (ranges.Count - 1))
+                    if (rangeNumber < ranges.Count)
                     {
                         rangeSize = Math.Abs(ranges[rangeNumber].first - ranges[rangeNumber].last) + 1;
                     }
@@ -1793,7 +1793,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             {
                 return false;
             }
-            foreach (int i in indices)
+            foreach (long i in indices.AsLongEnumerable())
             {
                 long l = i;
                 if (!this.Remove(l))
@@ -2000,7 +2000,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             for (int i = 0; i < count; i++)
             {
-                array.SetValue(this[i], i + index);
+                array.SetValue(this[(long)i], i + index);
             }
         }
 

@@ -139,7 +139,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 			}
 			else
 			{
-				return indexList.First == this.single && indexList.Last == this.single && indexList.RangeCount == 1;
+				return indexList.LongFirst == this.single && indexList.LongLast == this.single && indexList.RangeCount == 1;
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override int GetHashCode()
 		{
-			return checked((int)this.single);
+			return unchecked((int)this.single);
 		}
 
 		public override IndexList GetIntersectionWith(IndexList list)
@@ -355,7 +355,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override bool IsSubset(IndexList subIndexList)
 		{
-			foreach (int index in subIndexList)
+			foreach (long index in subIndexList.AsLongEnumerable())
 			{
 				if (index != this.single)
 				{
@@ -476,7 +476,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			get
 			{
-				return true;
+				return this.single == 0;
 			}
 		}
 
@@ -546,7 +546,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override void CopyTo(System.Array array, int index)
 		{
-			array.SetValue(this[0], index);
+			array.SetValue(this[0L], index);
 		}
 
 		private class IndexListSingle63Enumerator : IEnumerator<long>, System.IDisposable, IEnumerator

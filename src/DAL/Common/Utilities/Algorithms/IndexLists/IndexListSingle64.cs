@@ -308,7 +308,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			get
 			{
-				return true;
+				return this.single == 0;
 			}
 		}
 
