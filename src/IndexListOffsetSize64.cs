@@ -51,16 +51,16 @@ namespace Intel.DAL.Common.BinaryUtilities
 				{
 					if (arrRangeParts.Length == 1)
 					{
-						firstValue = DalConvert.ToI32(arrRangeParts[0]);
+						firstValue = (long)DalConvert.ToU64(arrRangeParts[0]);
 						size = 1;
 					}
 					else
 					{
-						lastValue = DalConvert.ToI32(arrRangeParts[0]);
-						firstValue = DalConvert.ToI32(arrRangeParts[1]);
+						lastValue = (long)DalConvert.ToU64(arrRangeParts[0]);
+						firstValue = (long)DalConvert.ToU64(arrRangeParts[1]);
 						if (firstValue > lastValue)
 						{
-							if (eSide != EIndexListFactorySide.OverrideRight)
+							if (eSide == EIndexListFactorySide.OverrideRight)
 								throw new BadIndexListStringException("Right most value is less than Left Most value in a Eside.Right operation!", strRangeList, 0);
 							else
 							{
@@ -69,7 +69,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 								lastValue = tmp;
 							}
 						}
-						else if (lastValue > firstValue && eSide != EIndexListFactorySide.OverrideLeft)
+						else if (lastValue > firstValue && eSide == EIndexListFactorySide.OverrideLeft)
 							throw new BadIndexListStringException("Left most value is less than Right Most value in a Eside.Left operation!", strRangeList, 0);
 						size = 1;
 						if (firstValue != lastValue)
@@ -456,11 +456,11 @@ namespace Intel.DAL.Common.BinaryUtilities
 			if (this.first == this.last)
 			{
 				if (hex)
-					return this.first.ToString("X");
+					return "0x" + this.first.ToString("X");
 				return this.first.ToString();
 			}
 			long left, right;
-			if (startSide == EIndexListFactorySide.OverrideRight)
+			if (startSide != EIndexListFactorySide.OverrideLeft)
 			{
 				left = last;
 				right = first;

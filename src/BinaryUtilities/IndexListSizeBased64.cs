@@ -357,7 +357,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override string ToString(EIndexListFactorySide startSide, bool hex) 
         {
-            if (startSide == EIndexListFactorySide.OverrideRight)
+            if (startSide != EIndexListFactorySide.OverrideLeft)
             {
                 if (hex == false)
                 {
@@ -411,7 +411,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override string ToString(EIndexListFactorySide startSide)
         {
-            if (startSide == EIndexListFactorySide.OverrideRight)
+            if (startSide != EIndexListFactorySide.OverrideLeft)
             {
                 if (last != 0L)
                 {

@@ -109,7 +109,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		public IndexListStandard64(IndexRange64 range)
 		{
 			ranges = new List<IndexRange64>(1) { range };
-			count = (int)Math.Abs(range.last - range.first) + 1;
+			count = Math.Abs(range.last - range.first) + 1;
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 			foreach (IndexRange64 range in ranges)
 			{
 				this.ranges.Add(range);
-				count += (int)Math.Abs(range.last - range.first) + 1;
+				count += Math.Abs(range.last - range.first) + 1;
 			}
 		}
 
@@ -584,8 +584,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
             foreach (IndexRange64 range in list.AsRangeEnumerable())
             {
-                count += Math.Abs(range.last - range.first) + 1;
-                ranges.Add(range);
+                AppendRange(range.first, range.last);
             }
 			return this;
 		}
@@ -721,7 +720,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                 return "";
             }
             StringBuilder finalStr = new StringBuilder();
-            if (startSide == EIndexListFactorySide.OverrideRight)
+            if (startSide != EIndexListFactorySide.OverrideLeft)
             {
                 int last = ranges.Count - 1;
                 for (int i = last; i >= 0; --i)
@@ -816,7 +815,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             }
             else if (numIndices < 0)
             {
-                RemoveAt(count + numIndices - 1, -numIndices);
+                RemoveAt(count + numIndices, -numIndices);
             }
         }
         //-------------------------------------------------------------------

@@ -334,7 +334,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			if (hex)
 			{
-				return this.single.ToString("x");
+				return "0x" + this.single.ToString("x");
 			}
 			return this.single.ToString();
 		}
