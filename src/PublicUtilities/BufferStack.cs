@@ -153,7 +153,7 @@ public class BufferStack<T> where T : struct
         } // while (buffer == null && !m_bExit)
 
         // Activates the background thread to make one more buffer.
-        m_bufferConsumedEvent.Set();
+        m_bufferConsumedEvent?.Set();
                 
         return buffer;
     }
