@@ -349,7 +349,7 @@ public abstract class DataStore
             BitSize = iNewEnd;
         }
 
-        Write(data, bitDstOffset, data.BitSize);
+        Write(data, bitDstOffset, bitSize);
     }
 
     public abstract DataStore Copy(IndexList bitOffsetDst);

@@ -816,6 +816,11 @@ namespace Intel.DAL.Common.BinaryUtilities
                 else if (_bitSize != value)
                 {
                     _AdjustCapacity(value);
+                    // bits gained read as zero, whatever a shrink left behind
+                    if (value > _bitSize)
+                    {
+                        Initialize(_bitSize, value - _bitSize, 0);
+                    }
                 }
 
                 // at this point, adjust the member to reflect the adjustment
@@ -1918,6 +1923,10 @@ namespace Intel.DAL.Common.BinaryUtilities
                 BitSize = o4NewSize;
                 return;
             }
+            if (o4NewSize > _bitSize)
+            {
+                Initialize(_bitSize, o4NewSize - _bitSize, 0);
+            }
             _bitSize = o4NewSize;
         }
 
@@ -2171,7 +2180,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             if (indices.IsContiguous && indices.IsAscending)
             {
                 int low = indices.First;
-                int pos = indices.Last - low + 1;
+                int pos = Math.Min(indices.Last - low + 1, 32);
                 return Extract(low, pos);
             }
 
@@ -2223,7 +2232,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             if (indices.IsContiguous && indices.IsAscending)
             {
                 int low = indices.First;
-                int pos = indices.Last - low + 1;
+                int pos = Math.Min(indices.Last - low + 1, 64);
                 return Extract64(low, pos);
             }
 
@@ -2558,7 +2567,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             }
             else
             {
-                int bits = this.FindLast(o4SrcStart, o4SrcSize) + 1;
+                int bits = Math.Max(this.FindLast(o4SrcStart, o4SrcSize) + 1, 1);   // zero still has one digit
                 var bd = this.Copy(o4SrcStart, bits);
                 var achDigits = new char[(int)Math.Ceiling(bits / LOG_2_10)];
                 int iDigit = achDigits.Length - 1;
@@ -3133,7 +3142,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                     o4RmndSize = o4Cnt;
                 }
                 o4DWordValue <<= o4Shft;
-                m_ao4Data[o4Indx] = (m_ao4Data[o4Indx] & ~(((1U << o4RmndSize) - 1) << o4Shft)) | o4DWordValue;
+                m_ao4Data[o4Indx] = (m_ao4Data[o4Indx] & ~(((1U << o4RmndSize) - 1) << o4Shft)) | (o4DWordValue & (((1U << o4RmndSize) - 1) << o4Shft));
                 o4DWordValue |= o4Value >> o4RmndSize;
                 ++o4Indx;
                 o4Cnt -= o4RmndSize;
@@ -3194,7 +3203,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                     o4RmndSize = o4Cnt;
                 }
                 o4DWordValue <<= o4Shft;
-                m_ao4Data[o4Indx] ^= o4DWordValue;
+                m_ao4Data[o4Indx] ^= o4DWordValue & (((1U << o4RmndSize) - 1) << o4Shft);
                 o4DWordValue |= o4Value >> o4RmndSize;
                 ++o4Indx;
                 o4Cnt -= o4RmndSize;
@@ -3793,7 +3802,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                 var cRandom = m_cRandom;
                 if (o4Size >= 32)
                 {
-                    Deposit32(o4Offset, (uint)cRandom.Next());
+                    Deposit32(o4Offset, (uint)cRandom.NextInt64());
                     o4Size -= 32;
                     o4Offset += 32;
                 }
@@ -3940,7 +3949,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             // see if the destination size must be cleared
             if (o4RstSize < o4DstSize)
             {
-                Initialize(o4RstSize, o4DstSize - o4RstSize, 0);
+                Initialize(o4DstOffset + o4RstSize, o4DstSize - o4RstSize, 0);
             }
 
             // request a bitwise op...
@@ -4156,7 +4165,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             // see if the destination size must be cleared
             if (o4RstSize < o4DstSize)
             {
-                Initialize(o4RstSize - 1, o4DstSize - o4RstSize, 0);
+                Initialize(o4DstOffset + o4RstSize, o4DstSize - o4RstSize, 0);
             }
 
             // request a carry propagating addition...
@@ -4237,7 +4246,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             // see if the destination size must be cleared
             if (o4RstSize < o4DstSize)
             {
-                Initialize(o4RstSize - 1, o4DstSize - o4RstSize, 0);
+                Initialize(o4DstOffset + o4RstSize, o4DstSize - o4RstSize, 0);
             }
 
             // request a borrow propagating subtraction...
@@ -4359,8 +4368,8 @@ namespace Intel.DAL.Common.BinaryUtilities
 
                     for (Int32 off2 = 0; off2 <= o4ResDWordCount; ++off2)
                     {
-                        ulong o8Mul = o8Carry;
-                        o8Carry = 0;
+                        ulong o8Mul = o8Carry & 0x00000000ffffffff;
+                        o8Carry >>= 32;
 
                         // loop through source operands bits that are partial products of this pass
                         Int32 o4PrdSrcAIndex = (off2 < o4SrcADWordCount)
