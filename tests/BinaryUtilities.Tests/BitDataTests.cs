@@ -89,6 +89,12 @@ namespace BinaryUtilities.Tests
             Assert.Equal(0x23u, bits.Extract(IndexListFactory.CreateIndexList("11:4")));
             Assert.Equal(0x23UL, bits.Extract64(IndexListFactory.CreateIndexList("11:4")));
             Assert.Equal(new byte[] { 0x34, 0x12 }, bits.ReadByteArray(0, 2));
+            Assert.Equal("[8b] 0x23", bits.Copy(IndexListFactory.CreateIndexList("11:4")).ToString());
+            var copied = new BitData(16);
+            copied.Copy(4, bits, IndexListFactory.CreateIndexList("15:12"));
+            Assert.Equal(0x0010u, copied.ToUInt32());
+            copied.Copy(IndexListFactory.CreateIndexList("3,5,9:12"), bits, 0);     // bits 0..5 go to 12,11,10,9,5,3
+            Assert.Equal(0x0438u, copied.ToUInt32());
 
             var written = new BitData(16);
             written.Write(new BitData(4, 0xFu), 4);
@@ -245,6 +251,9 @@ namespace BinaryUtilities.Tests
             Assert.True(five < seven && five <= seven && seven > five && seven >= five);
             Assert.True(five < 7 && 7 > five);
             Assert.True(five.Compare(seven) < 0);
+#pragma warning disable CS0618 // CompareTo is kept for older callers
+            Assert.True(five.CompareTo(seven) < 0);
+#pragma warning restore CS0618
             Assert.True(five.ValueCompare(seven) < 0);
             Assert.True(five.ValueEquals(new BitData(8, 5u)));
             Assert.False(five.Equals(new BitData(8, 5u)));

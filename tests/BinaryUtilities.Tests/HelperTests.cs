@@ -30,7 +30,7 @@ namespace BinaryUtilities.Tests
         }
 
         [Fact]
-        public void BufferStackIsRefilledAndGivesNullOnceDestroyed()
+        public async Task BufferStackIsRefilledAndGivesNullOnceDestroyed()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => BufferStack<int>.CreateBufferStack(0, 4));
             Assert.Throws<ArgumentOutOfRangeException>(() => BufferStack<int>.CreateBufferStack(2, 0));
@@ -48,8 +48,8 @@ namespace BinaryUtilities.Tests
                 stack.Destroy();
                 return stack.TakeBuffer(ref remaining);
             });
-            Assert.True(run.Wait(TimeSpan.FromSeconds(30)), "BufferStack did not answer");
-            Assert.Null(run.Result);
+            Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(30))));   // no hang
+            Assert.Null(await run);
         }
 
         [Fact]
