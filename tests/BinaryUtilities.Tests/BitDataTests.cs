@@ -245,6 +245,26 @@ namespace BinaryUtilities.Tests
         }
 
         [Fact]
+        public void BitsLeftAboveBitSizeAreNotRead()
+        {
+            var shrunk = new BitData(16, 0xABCDu);
+            shrunk.BitSize = 8;
+            var nibble = new BitData(4, new byte[] { 0xFF });
+            Assert.Equal("[8b] 0x66", (shrunk / 2u).ToString());
+            Assert.Equal("[8b] 0x02", (shrunk % 7u).ToString());
+            Assert.Equal("[8b] 0x02", (shrunk % new BitData(8, 7u)).ToString());
+            Assert.Equal("[4b] 0x1", (nibble % 7u).ToString());
+
+            Assert.Equal(5u, new BitData(36, new byte[] { 5, 0, 0, 0, 0xF0 }).ToUInt32());
+            var wide = new BitData("[64b]0xFFFFFF0000000005");
+            wide.BitSize = 40;
+            Assert.Equal(5u, wide.ToUInt32());
+
+            Assert.Equal("[16b] 0x00CD", new BitData(16L, (object)shrunk).ToString());
+            Assert.Equal("[8b] 0x0F", new BitData(8L, (object)nibble).ToString());
+        }
+
+        [Fact]
         public void BitDataIsComparedAndSortedByValue()
         {
             BitData five = new BitData(16, 5u), seven = new BitData(8, 7u);

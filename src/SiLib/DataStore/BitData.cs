@@ -1026,7 +1026,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             {
                 // Initialize BitData from another BitData
                 var bd = objValue as BitData;
-                _InitializeFromArray((int)i8Size, bd.Data);
+                _InitializeFromArray((int)i8Size, bd.Copy().Data);
             }
             else if (objValue is BitData32)
             {
@@ -1863,6 +1863,10 @@ namespace Intel.DAL.Common.BinaryUtilities
             {
                 cBitDataDst.m_ao4Data[(Int32)o4Size] = m_ao4Data[(Int32)o4Size];
             }
+            if (0 != (_bitSize & 31))
+            {
+                cBitDataDst.m_ao4Data[_bitSize >> 5] &= (1U << (_bitSize & 31)) - 1U;   // only the bits within BitSize
+            }
             return cBitDataDst;
         }
 
@@ -2324,7 +2328,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             {
                 throw new ItpException.ITPException("This BitData object is empty");
             }
-            return Extract(0, _bitSize);
+            return Extract(0, Math.Min(_bitSize, 32));
         }
 
 
