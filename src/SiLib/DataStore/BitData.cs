@@ -1856,18 +1856,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <returns>Returns the BitData value copy of this class</returns>
         public BitData Copy()
         {
-            var cBitDataDst = new BitData(_bitSize);
-            uint o4Size = Standard.BitsToDwordCount((UInt32)_bitSize);
-
-            while (0 != o4Size--)
-            {
-                cBitDataDst.m_ao4Data[(Int32)o4Size] = m_ao4Data[(Int32)o4Size];
-            }
-            if (0 != (_bitSize & 31))
-            {
-                cBitDataDst.m_ao4Data[_bitSize >> 5] &= (1U << (_bitSize & 31)) - 1U;   // only the bits within BitSize
-            }
-            return cBitDataDst;
+            return Copy(0, _bitSize);   // only the bits within BitSize
         }
 
 
