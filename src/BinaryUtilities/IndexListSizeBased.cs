@@ -146,7 +146,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <returns>The position of this index from the start of this object. If the index is not found, then returns -1.</returns>
         public override int FindIndexPosition(int index)
         {
-            if (index > last)
+            if (index < 0 || index > last)
             {
                 return -1;
             }

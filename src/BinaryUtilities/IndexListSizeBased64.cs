@@ -99,7 +99,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override long FindIndexPosition(long index)
         {
-            if (index > last)
+            if (index < 0 || index > last)
             {
                 return -1L;
             }

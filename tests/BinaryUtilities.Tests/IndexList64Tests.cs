@@ -27,6 +27,7 @@ namespace BinaryUtilities.Tests
             }
             Assert.False(list.ContainsIndex(expected.Max() + 1));
             Assert.Equal(-1, list.FindIndexPosition(expected.Max() + 1));
+            Assert.Equal(-1, list.FindIndexPosition(-2));
             Assert.True(list.IsSuccessive);
             Assert.True(list.IsNonRepeating);
             Assert.False(list.IsEmpty);

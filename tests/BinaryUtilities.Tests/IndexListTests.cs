@@ -30,6 +30,7 @@ namespace BinaryUtilities.Tests
             }
             Assert.False(list.ContainsIndex(expected.Max() + 1));
             Assert.Equal(-1, list.FindIndexPosition(expected.Max() + 1));
+            Assert.Equal(-1, list.FindIndexPosition(-2L));
             if (expected.Max() <= int.MaxValue)
             {
                 Assert.Equal(expected.Length, list.Count);
@@ -45,6 +46,7 @@ namespace BinaryUtilities.Tests
                     Assert.Equal(n + 1 < expected.Length ? (int)expected[n + 1] : -1, list.GetNextIndex((int)expected[n]));
                     Assert.Equal(n > 0 ? (int)expected[n - 1] : -1, list.GetPrevIndex((int)expected[n]));
                 }
+                Assert.Equal(-1, list.FindIndexPosition(-2));
                 Assert.Equal(expected.Select(i => (int)i), list);
             }
         }
