@@ -803,7 +803,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         //-------------------------------------------------------------------
         public override int GetHashCode()
         {
-            return ranges.GetHashCode();
+            return unchecked((int)Last + 1);
         }
         //=====================================================================
         public override void SimpleResize(long numIndices)

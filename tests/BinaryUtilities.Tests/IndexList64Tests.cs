@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using Intel.DAL.Common.BinaryUtilities;
@@ -69,6 +70,7 @@ namespace BinaryUtilities.Tests
             Assert.True(list.IsSubset(new IndexListStandard64("3,9:10", EIndexListFactorySide.Default)));
             Assert.False(list.IsSubset(new IndexListSizeBased64(4)));
             Assert.True(list.Equals(list.Copy()));
+            Assert.Contains(list.Copy(), new HashSet<IndexList64> { list });     // equal lists hash alike
             Assert.False(list.Equals(list.Reverse()));
 
             list.AppendIndex(2);
@@ -109,6 +111,7 @@ namespace BinaryUtilities.Tests
                 Assert.Equal(list.Select(i => i + 10), list.Copy(10));
                 Assert.Equal(list.ToArray().Reverse(), list.Reverse());
                 Assert.True(list.Equals(new IndexListStandard64(list.First, list.Count)));
+                Assert.Contains(new IndexListOffsetSize64(list.First, list.Count), new HashSet<IndexList64> { list });
             }
             Assert.Equal(new long[] { 5, 6, 4 }, offsetSize.RotateTowardFirst(1).ToArray());
             Assert.Equal(new long[] { 2, 0, 1 }, sizeBased.RotateTowardLast(1).ToArray());

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 using Intel.DAL.Common.BinaryUtilities;
@@ -278,10 +279,13 @@ namespace BinaryUtilities.Tests
             Assert.False(list.IsSubset(other));
 
             Assert.True(list.Equals(IndexListFactory.CreateIndexList("3,5,9:12")));
+            Assert.Contains(IndexListFactory.CreateIndexList("3,5,9:12"), new HashSet<IndexList> { list });     // equal lists hash alike
+            Assert.Contains(new IndexListOffsetSize(4, 3), new HashSet<IndexList> { IndexListFactory.CreateIndexList("6:4") });
             Assert.False(list.Equals(IndexListFactory.CreateIndexList(",3,5,9:12")));
             Assert.True(new IndexListOffsetSize(4, 3).Equals(IndexListFactory.CreateIndexList("6:4")));
             Assert.True(new IndexListSizeBased(8).Equals(new IndexListOffsetSize(0, 8)));
             Assert.True(new IndexListSingle(5).Equals(new IndexListStandard(5)));
+            Assert.Contains(new IndexListStandard(5), new HashSet<IndexList> { new IndexListSingle(5) });
 
             IndexList joined = IndexListFactory.CreateIndexList(",0:3").Concatenate(new IndexListOffsetSize(4, 4));
             Assert.True(joined.Equals(new IndexListSizeBased(8)));
@@ -353,8 +357,10 @@ namespace BinaryUtilities.Tests
             Assert.Equal(new[] { B + 1, 5 }, Longs(new IndexListStandard63(new[] { B, B + 1, 5 }).Slice(1L, 2L)));
             Assert.Equal(new[] { B + 1 }, Longs(new IndexListOffsetSize63(B, 4).GetIntersectionWith(new IndexListSingle63(B + 1))));
             Assert.True(new IndexListSingle63(B + 5).Equals(new IndexListSingle63(B + 5).Copy()));
+            Assert.Contains(new IndexListStandard63(B + 5), new HashSet<IndexList> { new IndexListSingle63(B + 5) });
             Assert.True(new IndexListSingle63(B + 5).IsSubset(new IndexListStandard63(B + 5)));
             Assert.True(new IndexListOffsetSize63(B, 4).Equals(IndexListFactory.CreateIndexList("0x100000003:0x100000000")));
+            Assert.Contains(new IndexListStandard63("0x100000003:0x100000001,7"), new HashSet<IndexList> { new IndexListStandard63("0x100000003:0x100000001,7") });
             Assert.Equal("0x100000003:0x100000000", new IndexListOffsetSize63(B, 4).ToString(EIndexListFactorySide.Default, true).ToLowerInvariant());
 
             var sizeBased = new IndexListSizeBased63(B + 2);

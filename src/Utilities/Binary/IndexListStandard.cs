@@ -1040,7 +1040,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 		/// </summary>
 		/// <returns>The hash code for this IndexListStandard.</returns>
 		public override int GetHashCode() {
-			return ranges.GetHashCode();
+			return Last + 1;
 		}
 
 		/// <summary>

@@ -1085,7 +1085,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override int GetHashCode()
         {
-            return ranges.GetHashCode();
+            return unchecked((int)LongLast + 1);
         }
 
         /// <summary>

@@ -131,7 +131,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override int GetHashCode()
 		{
-			return this.single;
+			return this.single + 1;
 		}
 
 		public override IndexList GetIntersectionWith(IndexList list)

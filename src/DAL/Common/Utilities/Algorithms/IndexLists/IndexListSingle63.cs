@@ -195,7 +195,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override int GetHashCode()
 		{
-			return unchecked((int)this.single);
+			return unchecked((int)this.single + 1);
 		}
 
 		public override IndexList GetIntersectionWith(IndexList list)

@@ -116,7 +116,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override int GetHashCode()
 		{
-			return (int)this.single;
+			return (int)this.single + 1;
 		}
 
 		public override long GetMaxIndex()
