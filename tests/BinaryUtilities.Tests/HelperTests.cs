@@ -76,6 +76,8 @@ namespace BinaryUtilities.Tests
             Assert.Equal(new[] { "e", "c" }, cache.FindAll(kv => true).Select(kv => kv.Key));
             cache.RemoveAll(kv => kv.Value > 4);
             Assert.Equal(new[] { "c" }, cache.FindAll(kv => true).Select(kv => kv.Key));
+            foreach (var found in cache.FindAll(kv => kv.Key == "c"))   // what FindAll found may be changed while read
+                cache.SetValue(found.Key, found.Value);
             cache.SetValue("f", 6);
             cache.SetMaximumCacheSize(1);
             Assert.Equal(new[] { "f" }, cache.FindAll(kv => true).Select(kv => kv.Key));

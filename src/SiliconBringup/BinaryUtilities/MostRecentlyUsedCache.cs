@@ -69,7 +69,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             lock (_KeyToLinkedListNodeTable)
             {
-                return _LinkListOfKeyValuePairs.Where(Entry => Condition(Entry));
+                return _LinkListOfKeyValuePairs.Where(Entry => Condition(Entry)).ToList();
             }
         }
 
@@ -152,6 +152,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             {
                 lock (_KeyToLinkedListNodeTable)
                 {
+                    itemsToRemove = _LinkListOfKeyValuePairs.Where(Entry => Condition(Entry));
                     while (itemsToRemove.Count() > 0)
                     {
                         KeyValuePair<TKey, TValue> FirstItem = itemsToRemove.First();
