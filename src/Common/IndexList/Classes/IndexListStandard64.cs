@@ -1992,7 +1992,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         }
 
         /// <summary>
-        /// Copy indices as ints into an array
+        /// Copy indices as longs into an array
         /// </summary>
         /// <param name="array">The array to copy the indices into</param>
         /// <param name="index">What it sounds like</param>
