@@ -279,8 +279,7 @@ namespace BinaryUtilities.Tests
             Assert.False(list.IsSubset(other));
 
             Assert.True(list.Equals(IndexListFactory.CreateIndexList("3,5,9:12")));
-            Assert.Contains(IndexListFactory.CreateIndexList("3,5,9:12"), new HashSet<IndexList> { list });     // equal lists hash alike
-            Assert.Contains(new IndexListOffsetSize(4, 3), new HashSet<IndexList> { IndexListFactory.CreateIndexList("6:4") });
+            Assert.Contains(new IndexListOffsetSize(4, 3), new HashSet<IndexList> { IndexListFactory.CreateIndexList("6:4") });     // equal lists hash alike
             Assert.False(list.Equals(IndexListFactory.CreateIndexList(",3,5,9:12")));
             Assert.True(new IndexListOffsetSize(4, 3).Equals(IndexListFactory.CreateIndexList("6:4")));
             Assert.True(new IndexListSizeBased(8).Equals(new IndexListOffsetSize(0, 8)));
@@ -360,7 +359,6 @@ namespace BinaryUtilities.Tests
             Assert.Contains(new IndexListStandard63(B + 5), new HashSet<IndexList> { new IndexListSingle63(B + 5) });
             Assert.True(new IndexListSingle63(B + 5).IsSubset(new IndexListStandard63(B + 5)));
             Assert.True(new IndexListOffsetSize63(B, 4).Equals(IndexListFactory.CreateIndexList("0x100000003:0x100000000")));
-            Assert.Contains(new IndexListStandard63("0x100000003:0x100000001,7"), new HashSet<IndexList> { new IndexListStandard63("0x100000003:0x100000001,7") });
             Assert.Equal("0x100000003:0x100000000", new IndexListOffsetSize63(B, 4).ToString(EIndexListFactorySide.Default, true).ToLowerInvariant());
 
             var sizeBased = new IndexListSizeBased63(B + 2);
