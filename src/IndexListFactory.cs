@@ -117,7 +117,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// </summary>
         /// <param name="list"></param>
         /// <returns></returns>
-        private static bool CanBeOffsetSizeBase(IndexList list)
+        private static bool CanBeOffsetSizeBased(IndexList list)
         {
             return list.IsContiguous && list.IsAscending;
         }
@@ -168,7 +168,7 @@ namespace Intel.DAL.Common.BinaryUtilities
                 }
             }
 
-            if (CanBeOffsetSizeBase(srcIndexList))
+            if (CanBeOffsetSizeBased(srcIndexList))
             {
                 if (srcIndexList.SupportsInt64Indices)
                 {

@@ -127,15 +127,15 @@ namespace Intel.DAL.Common.BinaryUtilities
 			int i;
 			for (i = strOffset; i < strLen; i++)
 			{
-				char c2 = str[i];
+				char c = str[i];
 
-				if (c2 == endRangeListToken)
+				if (c == endRangeListToken)
 				{
 					i++;
 					break;
 				}
 
-				if (c2 == startRangeListToken)
+				if (c == startRangeListToken)
 				{
 					if (throwException)
 						throw new Exception("encountered another starting token '" + startRangeListToken + "' trying to parse for a simple IndexList");
@@ -143,7 +143,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						return false;
 				}
 
-				switch (c2)
+				switch (c)
 				{
 					#region white space management
 
@@ -174,12 +174,12 @@ namespace Intel.DAL.Common.BinaryUtilities
 						//don't touch it if first value it
 						if (currentNumber < 0)
 						{
-							currentNumber = (c2 - (char)0x30);
+							currentNumber = c - '0';
 						}
 						else
 						{
 							//Shifting left by 4 is the same as multiplying by 16
-							currentNumber = (c2 - (char)0x30) + ((hexMode == false) ? currentNumber * 10 : currentNumber << 4);
+							currentNumber = c - '0' + ((hexMode == false) ? currentNumber * 10 : currentNumber << 4);
 						}
 						continue;
 
@@ -194,7 +194,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						else
 						{
 							if (throwException)
-								throw new BadIndexListStringException("'" + c2 + "' used without 0", str, i);
+								throw new BadIndexListStringException("'" + c + "' used without 0", str, i);
 							else
 								return false;
 						}
@@ -215,12 +215,12 @@ namespace Intel.DAL.Common.BinaryUtilities
 							{
 								currentNumber = 0;
 							}
-							currentNumber = c2 - (char)0x57 + (currentNumber << 4);
+							currentNumber = c - 'a' + 10 + (currentNumber << 4);
 						}
 						else
 						{
 							if (throwException)
-								throw new BadIndexListStringException("'" + c2 + "' used outside hex number", str, i);
+								throw new BadIndexListStringException("'" + c + "' used outside hex number", str, i);
 							else
 								return false;
 
@@ -242,12 +242,12 @@ namespace Intel.DAL.Common.BinaryUtilities
 							{
 								currentNumber = 0;
 							}
-							currentNumber = c2 - (char)0x37 + (currentNumber << 4);
+							currentNumber = c - 'A' + 10 + (currentNumber << 4);
 						}
 						else
 						{
 							if (throwException)
-								throw new BadIndexListStringException("'" + c2 + "' used outside hex number", str, i);
+								throw new BadIndexListStringException("'" + c + "' used outside hex number", str, i);
 							else
 								return false;
 						}
@@ -257,7 +257,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						if (currentNumber >= 0)
 						{
 							//Convert any IndexListStandard to IndexListStandard63 should a value need it
-							newIndexList = (Append(newIndexList, currentRange, parseStartSide, currentNumber, hexDigitCount));
+							newIndexList = Append(newIndexList, currentRange, parseStartSide, currentNumber, hexDigitCount);
 							currentRange.Clear();
 							currentNumber = -1;
 							hexDigitCount = 0;
@@ -293,7 +293,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 					default:
 						if (throwException)
-							throw new BadIndexListStringException("unexpected character '" + c2 + "'", str, i);
+							throw new BadIndexListStringException("unexpected character '" + c + "'", str, i);
 						else
 							return false;
 
@@ -310,7 +310,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						return false;
 				}
 
-				newIndexList = (Append(newIndexList, currentRange, parseStartSide, currentNumber, hexDigitCount));
+				newIndexList = Append(newIndexList, currentRange, parseStartSide, currentNumber, hexDigitCount);
 				currentRange.Clear();
 
 				indexList = newIndexList;
@@ -379,9 +379,9 @@ namespace Intel.DAL.Common.BinaryUtilities
 			char relativeTypeFound = NO_RELATIVE;
 			RangeRecord initParseRangeRecord = new RangeRecord();
 
-			for (int i2 = 0; i2 < strIndices.Length; i2++)
+			for (int i = 0; i < strIndices.Length; i++)
 			{
-				char c = strIndices[i2];
+				char c = strIndices[i];
 
 				switch (c)
 				{
@@ -406,12 +406,12 @@ namespace Intel.DAL.Common.BinaryUtilities
 						//don't really care if the next number overwrrites.  a range "2:4:7" will just pull "7"
 						if (currentNumber < 0)
 						{
-							currentNumber = c - (char)0x30;
+							currentNumber = c - '0';
 						}
 						else
 						{
 							//Shifting left by 4 is the same as multiplying by 16
-							currentNumber = c - (char)0x30 + ((hexMode == false) ? currentNumber * 10 : currentNumber << 4);
+							currentNumber = c - '0' + ((hexMode == false) ? currentNumber * 10 : currentNumber << 4);
 						}
 						break;
 					case 'X':
@@ -422,7 +422,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						}
 						else
 						{
-							throw new BadIndexListStringException("'" + c + "' used without 0", strIndices, i2);
+							throw new BadIndexListStringException("'" + c + "' used without 0", strIndices, i);
 						}
 						break;
 
@@ -434,11 +434,11 @@ namespace Intel.DAL.Common.BinaryUtilities
 					case 'f':
 						if (hexMode)
 						{
-							currentNumber = c - (char)0x57 + (currentNumber << 4);
+							currentNumber = c - 'a' + 10 + (currentNumber << 4);
 						}
 						else
 						{
-							throw new BadIndexListStringException("'" + c + "' used outside hex number", strIndices, i2);
+							throw new BadIndexListStringException("'" + c + "' used outside hex number", strIndices, i);
 						}
 						break;
 					case 'A':
@@ -449,11 +449,11 @@ namespace Intel.DAL.Common.BinaryUtilities
 					case 'F':
 						if (hexMode)
 						{
-							currentNumber = c - (char)0x37 + (currentNumber << 4);
+							currentNumber = c - 'A' + 10 + (currentNumber << 4);
 						}
 						else
 						{
-							throw new BadIndexListStringException("'" + c + "' used outside hex number", strIndices, i2);
+							throw new BadIndexListStringException("'" + c + "' used outside hex number", strIndices, i);
 						}
 						break;
 					case ',':
@@ -463,7 +463,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 							{
 								if (prevNumber < 0)
 								{
-									throw new BadIndexListStringException("preceding relative operator '" + c + "' found with no previous concrete number", strIndices, i2);
+									throw new BadIndexListStringException("preceding relative operator '" + c + "' found with no previous concrete number", strIndices, i);
 								}
 								else
 								{
@@ -550,7 +550,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 							}
 							else
 							{
-								throw new BadIndexListStringException("unexpected comma", strIndices, i2);
+								throw new BadIndexListStringException("unexpected comma", strIndices, i);
 							}
 						}
 						break;
@@ -562,7 +562,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 								//lack of specific check for prevNumber allows 0+1,4 to be ok
 								if (prevNumber < 0)
 								{
-									throw new BadIndexListStringException("preceding relative operator '" + c + "' found with no previous concrete number", strIndices, i2);
+									throw new BadIndexListStringException("preceding relative operator '" + c + "' found with no previous concrete number", strIndices, i);
 								}
 								else
 								{
@@ -606,7 +606,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						//this test just makes sure that either some single number represents that range, or this is the lower range
 						else if (initParseRangeRecord.firstSucceedingRelativeOperator == NO_RELATIVE)
 						{
-							throw new BadIndexListStringException("unexpected colon", strIndices, i2);
+							throw new BadIndexListStringException("unexpected colon", strIndices, i);
 						}
 						break;
 					case '+':
@@ -615,7 +615,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						{
 							if (relativeTypeFound != NO_RELATIVE)
 							{
-								throw new BadIndexListStringException("unexpected '" + c + "' found.  Number already has a preceding relative operator", strIndices, i2);
+								throw new BadIndexListStringException("unexpected '" + c + "' found.  Number already has a preceding relative operator", strIndices, i);
 							}
 							if (initParseRangeRecord.firstValue < 0)
 							{
@@ -635,7 +635,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						{
 							if (prevNumber == -1)
 							{
-								throw new BadIndexListStringException("unexpected '" + c + "'", strIndices, i2);
+								throw new BadIndexListStringException("unexpected '" + c + "'", strIndices, i);
 							}
 							else
 							{
@@ -644,7 +644,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 						}
 						break;
 					default:
-						throw new BadIndexListStringException("unexpected character '" + c + "'", strIndices, i2);
+						throw new BadIndexListStringException("unexpected character '" + c + "'", strIndices, i);
 				}
 
 			}

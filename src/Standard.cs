@@ -63,10 +63,10 @@ namespace Intel.DAL.Common.BinaryUtilities
         public static EEccError CheckECC(uint c_o4ECC_A, uint c_o4ECC_B, uint c_o4MultiThreshold)
         {
             EEccError eResultingEccType = EEccError.NONE;
-            int c_o4XOR11ECC_A_B = (int)(c_o4ECC_A ^ c_o4ECC_B);
-            if (c_o4XOR11ECC_A_B != 0)
+            int c_o4XorECC_A_B = (int)(c_o4ECC_A ^ c_o4ECC_B);
+            if (c_o4XorECC_A_B != 0)
             {
-                int c_o4PopCntECC_A_B = new BitData(32,c_o4XOR11ECC_A_B).PopCount(0, 32);
+                int c_o4PopCntECC_A_B = new BitData(32,c_o4XorECC_A_B).PopCount(0, 32);
                 if ((c_o4PopCntECC_A_B & 0x1) == 0)
                 {
                     eResultingEccType = EEccError.DOUBLE;
@@ -126,7 +126,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             string hex = src.ToHex(0, src.BitSize);
             int hexLength = hex.Length;
             int nibblesPerLine = bytesPerLine << 1;
-            int linesRequired = (int)(hexLength / nibblesPerLine) + (int)((uint)(0-(hexLength % nibblesPerLine)) >> 31);
+            int linesRequired = hexLength / nibblesPerLine + (int)((uint)(0-(hexLength % nibblesPerLine)) >> 31);
             int nibblesOnLastLine = hexLength % nibblesPerLine;
             if (nibblesOnLastLine == 0)
             {

@@ -70,11 +70,11 @@ namespace Intel.DAL.Common.BinaryUtilities
                             string sHexString = intStr.Substring(2);
                             if (Int32.TryParse(sHexString, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out o4Int32))
                             {
-                                OffsetInt32 = (Int32)o4Int32;
+                                OffsetInt32 = o4Int32;
                             }
                             else if (Int64.TryParse(sHexString, NumberStyles.HexNumber, NumberFormatInfo.InvariantInfo, out o8Int64))
                             {
-                                OffsetInt64 = (Int64)o8Int64;
+                                OffsetInt64 = o8Int64;
                             }
                             break;
                         }
