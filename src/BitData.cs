@@ -24,7 +24,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <summary>
         /// Maximum number of bits this class can hold
         /// </summary>
-        private const Int64 c_u8maxCapacity = 2147483647L;
+        private const Int64 c_u8maxCapacity = Int32.MaxValue;
 
         /// <summary>
         /// Number of bits of data of this class
@@ -797,7 +797,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             set
             {
                 // check range
-                if (value < 0 || (Int64)value > c_u8maxCapacity)
+                if (value < 0 || value > c_u8maxCapacity)
                 {
                     throw new ArgumentOutOfRangeException("value", "Bit size must be in range of 0 to 2^31.");
                 }
@@ -2063,7 +2063,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         public BitData Copy(Int32 o4Offset, Int32 o4Size)
         {
             // create a temporary object to hold the results
-            var cBitDataDst = new BitData((Int32)o4Size);
+            var cBitDataDst = new BitData(o4Size);
             Int32 o4Shft = o4Offset & (32 - 1);
             Int32 o4Indx = o4Offset >> 5;
             Int32 o4Cnt = o4Size;
@@ -2091,7 +2091,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         public override DataStore Copy(IndexList indexList)
         {
             // create a temporary object to hold the results
-            var cBitDataDst = new BitData((Int32)indexList.Count);
+            var cBitDataDst = new BitData(indexList.Count);
 
             // get each dword of the results
             Int32 o4Iter = 0;
@@ -2853,7 +2853,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             Int32 o4Offset            // bit position to retrieve
         )
         {
-            return ((Int32)((UInt32)m_ao4Data[o4Offset >> 5] >> (o4Offset & (32 - 1))) & 1);
+            return ((Int32)(m_ao4Data[o4Offset >> 5] >> (o4Offset & (32 - 1))) & 1);
         }
 
 
@@ -2907,7 +2907,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             Int32 o4Offset            // bit position to clear
         )
         {
-            m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] & ~(uint)((UInt32)1 << (o4Offset & (32 - 1)));
+            m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] & ~((UInt32)1 << (o4Offset & (32 - 1)));
         }
 
 
@@ -2920,7 +2920,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             Int32 o4Offset            // bit position to invert
         )
         {
-            m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] ^ (uint)((UInt32)1 << (o4Offset & (32 - 1)));
+            m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] ^ ((UInt32)1 << (o4Offset & (32 - 1)));
         }
 
 
@@ -2938,11 +2938,11 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             if (0 != (o4Bit & 0x01))
             {
-                m_ao4Data[o4Offset >> 5] |= (uint)((UInt32)1 << (o4Offset & (32 - 1)));
+                m_ao4Data[o4Offset >> 5] |= ((UInt32)1 << (o4Offset & (32 - 1)));
             }
             else
             {
-                m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] & ~(uint)((UInt32)1 << (o4Offset & (32 - 1)));
+                m_ao4Data[o4Offset >> 5] = m_ao4Data[o4Offset >> 5] & ~((UInt32)1 << (o4Offset & (32 - 1)));
             }
         }
 
@@ -2963,11 +2963,11 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             if ((cbdSrc.m_ao4Data[o4SrcOffset >> 5] >> (o4SrcOffset & (32 - 1)) & 1) == 1)
             {
-                m_ao4Data[o4DstOffset >> 5] |= (uint)((UInt32)1 << (o4DstOffset & (32 - 1)));
+                m_ao4Data[o4DstOffset >> 5] |= ((UInt32)1 << (o4DstOffset & (32 - 1)));
             }
             else
             {
-                m_ao4Data[o4DstOffset >> 5] = m_ao4Data[o4DstOffset >> 5] & ~(uint)((UInt32)1 << (o4DstOffset & (32 - 1)));
+                m_ao4Data[o4DstOffset >> 5] = m_ao4Data[o4DstOffset >> 5] & ~((UInt32)1 << (o4DstOffset & (32 - 1)));
             }
         }
 
@@ -3388,7 +3388,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             Int64 bitSize
         )
         {
-            return (long)FindLast((int)bitOffset, (int)bitSize);
+            return FindLast((int)bitOffset, (int)bitSize);
         }
 
 
@@ -3765,7 +3765,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         {
             if (0 != i4Count)
             {
-                var i4CalculateRotateCount = (i4Count >= 0) ? (i4Count % o4Size) : (o4Size - (Int32)((UInt32)(-i4Count) % (Int64)o4Size));
+                var i4CalculateRotateCount = (i4Count >= 0) ? (i4Count % o4Size) : (o4Size - (Int32)((UInt32)(-i4Count) % o4Size));
                 var cbdTemp = Copy(o4Offset + o4Size - i4CalculateRotateCount, i4CalculateRotateCount);
                 ShiftLeft(o4Offset, o4Size, i4CalculateRotateCount);
                 Copy(o4Offset, cbdTemp, 0, i4CalculateRotateCount);

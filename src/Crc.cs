@@ -53,7 +53,7 @@ public class Crc
                 {
                     o4Crc = (o4Crc >> 1) ^ ((o4Crc & 0x01) != 0 ? o4Polynomial : 0);
                 }
-                m_ao4CrcTable[i] = (o4Crc) & unchecked((uint)(0xFFFFFFFF>>(int)(32-o4Width)));
+                m_ao4CrcTable[i] = o4Crc & (0xFFFFFFFF>>(int)(32-o4Width));
             }
         }
         else
@@ -77,7 +77,7 @@ public class Crc
                 o4Crc = ((o4Crc & 0xF0F0F0F0) >> 4) | ((o4Crc & 0x0F0F0F0F) << 4);
                 o4Crc = ((o4Crc & 0xCCCCCCCC) >> 2) | ((o4Crc & 0x33333333) << 2);
                 o4Crc = ((o4Crc & 0xAAAAAAAA) >> 1) | ((o4Crc & 0x55555555) << 1);
-                m_ao4CrcTable[i] = (o4Crc) & unchecked((uint)(0xFFFFFFFF>>(int)(32-o4Width)));
+                m_ao4CrcTable[i] = o4Crc & (0xFFFFFFFF>>(int)(32-o4Width));
             }
         }
 

@@ -55,7 +55,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IEnumerable<LongIndexRange> AsLongRangeEnumerable()
 		{
-			return new LongIndexRange[]{new LongIndexRange((long)this.single, (long)this.single)};
+			return new LongIndexRange[]{new LongIndexRange(this.single, this.single)};
 		}
 
 		public override void Clear()
@@ -184,8 +184,8 @@ namespace Intel.DAL.Common.BinaryUtilities
 			int f;
 			int l;
 			this.GetNthRange(rangeN, out f, out l);
-			first = (long)f;
-			last = (long)l;
+			first = f;
+			last = l;
 		}
 
 		public override int GetPrevIndex(int index)
@@ -374,7 +374,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override void AdjustOffset(long offset)
 		{
-			if (offset > (long)int.MaxValue)
+			if (offset > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -393,7 +393,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IndexList Copy(long adjustOffset)
 		{
-			if (adjustOffset > (long)int.MaxValue)
+			if (adjustOffset > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -402,7 +402,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override bool ContainsIndex(long index)
 		{
-			if (index > (long)int.MaxValue)
+			if (index > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -413,24 +413,24 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			get
 			{
-				return (long)this.Count;
+				return this.Count;
 			}
 		}
 
 		public override long FindIndexPosition(long index)
 		{
-			if (index > (long)int.MaxValue)
+			if (index > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
-			return (long)this.FindIndexPosition((int)index);
+			return this.FindIndexPosition((int)index);
 		}
 
 		public override long LongFirst
 		{
 			get
 			{
-				return (long)this.First;
+				return this.First;
 			}
 		}
 
@@ -441,39 +441,39 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override long GetMaxLongIndex()
 		{
-			return (long)this.GetMaxIndex();
+			return this.GetMaxIndex();
 		}
 
 		public override long GetMinLongIndex()
 		{
-			return (long)this.GetMinIndex();
+			return this.GetMinIndex();
 		}
 
 		public override long GetNextLongIndex(long index)
 		{
-			if (index > (long)int.MaxValue)
+			if (index > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
-			return (long)this.GetNextIndex((int)index);
+			return this.GetNextIndex((int)index);
 		}
 
 		public override long GetNthLongIndex(long n)
 		{
-			if (n > (long)int.MaxValue)
+			if (n > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
-			return (long)this.GetNthIndex((int)n);
+			return this.GetNthIndex((int)n);
 		}
 
 		public override long GetPrevLongIndex(long index)
 		{
-			if (index > (long)int.MaxValue)
+			if (index > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
-			return (long)this.GetPrevIndex((int)index);
+			return this.GetPrevIndex((int)index);
 		}
 
 		public override void InsertRangeAtZero(long firstIndex, long lastIndex)
@@ -498,7 +498,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			get
 			{
-				return (long)this.Last;
+				return this.Last;
 			}
 		}
 
@@ -519,7 +519,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IndexList Slice(long fromN, long toN)
 		{
-			if (fromN > (long)int.MaxValue || toN > (long)int.MaxValue)
+			if (fromN > int.MaxValue || toN > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -528,7 +528,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IndexList Subdivide(long startPosition, long length)
 		{
-			if (startPosition > (long)int.MaxValue || length > (long)int.MaxValue)
+			if (startPosition > int.MaxValue || length > int.MaxValue)
 			{
 				throw new ArgumentOutOfRangeException();
 			}
@@ -539,11 +539,11 @@ namespace Intel.DAL.Common.BinaryUtilities
 		{
 			get
 			{
-				if (n > (long)int.MaxValue)
+				if (n > int.MaxValue)
 				{
 					throw new ArgumentOutOfRangeException();
 				}
-				return (long)this[(int)n];
+				return this[(int)n];
 			}
 		}
 

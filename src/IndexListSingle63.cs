@@ -91,7 +91,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IndexList Copy(int adjustOffset)
 		{
-			return new IndexListSingle63(this.single + (long)adjustOffset);
+			return new IndexListSingle63(this.single + adjustOffset);
 		}
 
 		public override IndexList Copy(long adjustOffset)
@@ -175,7 +175,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override System.Collections.Generic.IEnumerator<int> GetIntEnumerator()
 		{
-			if (this.single > (long)int.MaxValue)
+			if (this.single > int.MaxValue)
 			{
 				throw new OverflowException();
 			}

@@ -77,7 +77,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override IEnumerable<LongIndexRange> AsLongRangeEnumerable()
         {
-            return new LongIndexRange[1] { new LongIndexRange(0, (long)last) };
+            return new LongIndexRange[1] { new LongIndexRange(0, last) };
         }
 
         /// <summary>

@@ -2052,7 +2052,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 				throw new ArgumentOutOfRangeException();
 			}
 
-			return (long) FindIndexPosition((int)index);
+			return FindIndexPosition((int)index);
 		}
 
 		/// <summary>
@@ -2106,7 +2106,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 				throw new ArgumentOutOfRangeException();
 			}
 
-			return (long)this.GetNextIndex((int)index);
+			return this.GetNextIndex((int)index);
 		}
 
 		/// <summary>
@@ -2148,7 +2148,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 				throw new ArgumentOutOfRangeException();
 			}
 
-			return (long)this.GetPrevIndex((int)index);
+			return this.GetPrevIndex((int)index);
 		}
 
 

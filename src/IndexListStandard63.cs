@@ -1626,7 +1626,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
             // This section ties together any ranges that have been split apart
             int consecutiveCount = 0;
-            while (consecutiveCount < 3 && (long)rangeNumber < (long)ranges.Count)  // here due to my constant incrementing loop
+            while (consecutiveCount < 3 && rangeNumber < ranges.Count)  // here due to my constant incrementing loop
             {
                 if (rangeNumber > 0)
                 {

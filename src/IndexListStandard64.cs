@@ -905,11 +905,11 @@ namespace Intel.DAL.Common.BinaryUtilities
                     case '9':
                         if (tempValue < 0) // if this si the first number=
                         {
-                            tempValue = (long)(c - '0');
+                            tempValue = c - '0';
                         }
                         else
                         {
-                            tempValue = (long)(c - '0' + (isHex ? tempValue << 4 : tempValue * 10));
+                            tempValue = c - '0' + (isHex ? tempValue << 4 : tempValue * 10);
                         }
                         break;
                     case 'X':
