@@ -2434,7 +2434,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 			/// </summary>
 			public void Dispose() { }
 
-			#region System.Collections.IEnumberator interface functions
+			#region System.Collections.IEnumerator interface functions
 
 			/// <summary>
 			/// Programmer reference only.

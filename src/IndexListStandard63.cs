@@ -665,7 +665,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <summary>
         /// Setup a new IndexList allocation from a comma-separated string
         /// </summary>
-        /// <param name="strIndices">a comma-separated string of numbers or hex numbers (with 0x), semicolon-separated ranges of num1..num2 numbers or hex numbers, or __eh__...__eh__ range</param>
+        /// <param name="strIndices">a comma-separated string of numbers or hex numbers (with 0x), and colon-separated ranges of num1:num2 numbers or hex numbers</param>
         /// <param name="startSide">an EIndexListFactorySide end specifier setting the imputed side for parse conflicts</param>
         public override void SetFromString(string strIndices, EIndexListFactorySide startSide)
         {
@@ -1186,7 +1186,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <summary>
         /// Setup a new IndexList allocation from a comma-separated string
         /// </summary>
-        /// <param name="s">a comma-separated string of numbers or hex numbers (with 0x), semicolon-separated ranges of num1..num2 numbers or hex numbers, or __eh__...__eh__ range</param>
+        /// <param name="strIndices">a comma-separated string of numbers or hex numbers (with 0x), and colon-separated ranges of num1:num2 numbers or hex numbers</param>
         private void InitFromString(string strIndices, EIndexListFactorySide startSide)
         {
             if (ranges == null)

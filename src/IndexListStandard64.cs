@@ -1316,7 +1316,7 @@ namespace Intel.DAL.Common.BinaryUtilities
             return ranges;
         }
 
-        #region INDEX LIST PROPERTIESS & METHODS
+        #region INDEX LIST PROPERTIES & METHODS
 
         /// <summary>
         /// Sees if an IndexList is suitable to be used as a slice for another 
