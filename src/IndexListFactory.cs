@@ -76,6 +76,10 @@ namespace Intel.DAL.Common.BinaryUtilities
                         case EIndexListFactoryIndexSize.Only31:
                             if (index_list.SupportsInt64Indices)
                             {
+                                if (settings.SuppressExceptions)
+                                {
+                                    return null;
+                                }
                                 throw new IndexListSizeException();
                             }
                             break;
@@ -83,6 +87,10 @@ namespace Intel.DAL.Common.BinaryUtilities
                         case EIndexListFactoryIndexSize.Only63:
                             if (index_list.SupportsInt32Indices)
                             {
+                                if (settings.SuppressExceptions)
+                                {
+                                    return null;
+                                }
                                 throw new IndexListSizeException();
                             }
                             break;
