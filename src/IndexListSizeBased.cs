@@ -317,7 +317,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override bool IsSubset(IndexList subIndexList)
         {
-            return subIndexList.GetMaxIndex() <= last;
+            return subIndexList.IsEmpty || subIndexList.GetMinIndex() >= 0 && subIndexList.GetMaxIndex() <= last;
         }
 
         public override int Last

@@ -465,7 +465,7 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override bool IsSubset(IndexList subIndexList)
         {
-            return subIndexList.GetMaxLongIndex() <= last;
+            return subIndexList.IsEmpty || subIndexList.GetMinLongIndex() >= 0 && subIndexList.GetMaxLongIndex() <= last;
         }
 
         public override int Last
