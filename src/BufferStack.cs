@@ -105,14 +105,18 @@ public class BufferStack<T> where T : struct
             Thread.Sleep(0);
         }
 
-        m_bufferConsumedEvent.Close();
-        m_bufferConsumedEvent = null;
+        // Under the lock TakeBuffer signals in, so it never signals a closed event.
+        lock (m_CreateThread)
+        {
+            m_bufferConsumedEvent.Close();
+            m_bufferConsumedEvent = null;
 
-        m_ExitEvent.Close();
-        m_ExitEvent = null;
+            m_ExitEvent.Close();
+            m_ExitEvent = null;
 
 
-        m_freeBuffers = null;
+            m_freeBuffers = null;
+        }
     } 
 
     /// <summary>
@@ -123,13 +127,15 @@ public class BufferStack<T> where T : struct
     public T[] TakeBuffer(ref int ibuffersRemaining)
     {
         T[] buffer = null;
+        // Destroy may clear m_freeBuffers while this waits; keep the array to lock on.
+        T[][] freeBuffers = m_freeBuffers;
 
         while (buffer == null && !m_bExit)
         {
             bool bWaitForMoreBuffers = false;
 
             // First check for a buffer from the buffer pool
-            lock (m_freeBuffers)
+            lock (freeBuffers)
             {
                 // See if the buffer is already available in the stack.
                 if (m_iBufferCount > 0)
@@ -153,7 +159,10 @@ public class BufferStack<T> where T : struct
         } // while (buffer == null && !m_bExit)
 
         // Activates the background thread to make one more buffer.
-        m_bufferConsumedEvent?.Set();
+        lock (m_CreateThread)
+        {
+            m_bufferConsumedEvent?.Set();
+        }
                 
         return buffer;
     }
