@@ -703,7 +703,7 @@ namespace Intel.DAL.Common.BinaryUtilities {
 		/// The <c>IndexList</c> concatenated
 		/// </returns>
 		public override IndexList Concatenate(IndexList list) {
-			foreach ( IndexRange range in list.AsRangeEnumerable() ) {
+			foreach ( IndexRange range in new List<IndexRange>(list.AsRangeEnumerable()) ) {
 				AppendRange(range.first, range.last);
 			}
 

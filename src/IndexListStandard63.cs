@@ -750,7 +750,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <returns>A reference to this</returns>
         public override IndexList Concatenate(IndexList list)
         {
-            foreach (var r in list.AsLongRangeEnumerable())
+            foreach (var r in new List<LongIndexRange>(list.AsLongRangeEnumerable()))
             {
                 this.AppendRange(r.first, r.last);
             }

@@ -582,7 +582,7 @@ namespace Intel.DAL.Common.BinaryUtilities
         //-------------------------------------------------------------------
         public override IndexList64 Concatenate(IndexList64 list)
 		{
-            foreach (IndexRange64 range in list.AsRangeEnumerable())
+            foreach (IndexRange64 range in new List<IndexRange64>(list.AsRangeEnumerable()))
             {
                 AppendRange(range.first, range.last);
             }
