@@ -143,7 +143,9 @@ namespace Intel.DAL.Common.BinaryUtilities {
 		/// </param>
 		public IndexListStandard(int startIndex, int length) {
 			this.ranges = new List<IndexRange>(1);
-			this.ranges.Add(new IndexRange(startIndex, length + startIndex - 1));
+			if (length != 0) {
+				this.ranges.Add(new IndexRange(startIndex, length + startIndex - 1));
+			}
 			this.count = length;
 		}
 

@@ -169,7 +169,11 @@ namespace Intel.DAL.Common.BinaryUtilities
         // range
         public IndexListStandard63(long startIndex, long length)
         {
-            this.ranges = new List<LongIndexRange>(1) { new LongIndexRange(startIndex, length + startIndex - 1) };
+            this.ranges = new List<LongIndexRange>(1);
+            if (length != 0)
+            {
+                this.ranges.Add(new LongIndexRange(startIndex, length + startIndex - 1));
+            }
             this.count = length;
         }
 

@@ -150,7 +150,11 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <param name="length">number of indices to include in the list -- list</param>
         public IndexListStandard64(long startIndex, long length)
 		{
-			ranges = new List<IndexRange64>(1) { new IndexRange64(startIndex, startIndex + length - 1) };
+			ranges = new List<IndexRange64>(1);
+			if (length != 0)
+			{
+				ranges.Add(new IndexRange64(startIndex, startIndex + length - 1));
+			}
 			count = length;
 		}
 
