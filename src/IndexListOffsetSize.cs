@@ -705,6 +705,10 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <returns></returns>
         public override IndexList Subdivide(int startIndex, int length)
         {
+            if (length == 0)
+            {
+                return new IndexListStandard();
+            }
             return Slice(startIndex, startIndex + length - 1);
         }
 

@@ -1047,6 +1047,10 @@ namespace Intel.DAL.Common.BinaryUtilities
         /// <returns></returns>
         public override IndexList Subdivide(long startPosition, long length)
         {
+            if (length == 0)
+            {
+                return new IndexListStandard63();
+            }
             return Slice(startPosition, startPosition + length - 1);
         }
 

@@ -430,6 +430,10 @@ namespace Intel.DAL.Common.BinaryUtilities
 
 		public override IndexList64 Subdivide(long startIndex, long length)
 		{
+			if (length == 0)
+			{
+				return new IndexListStandard64();
+			}
 			return this.Slice(startIndex, startIndex + length - 1);
 		}
 

@@ -448,6 +448,10 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override IndexList Subdivide(int startIndex, int length)
         {
+            if (length == 0)
+            {
+                return new IndexListStandard();
+            }
             return Slice(startIndex, startIndex + length - 1);
         }
 

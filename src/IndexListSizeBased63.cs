@@ -641,6 +641,10 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override IndexList Subdivide(long startIndex, long length)
         {
+            if (length == 0)
+            {
+                return new IndexListStandard63();
+            }
             return Slice(startIndex, startIndex + length - 1);
         }
 

@@ -335,6 +335,10 @@ namespace Intel.DAL.Common.BinaryUtilities
 
         public override IndexList64 Subdivide(long startIndex, long length)
         {
+            if (length == 0)
+            {
+                return new IndexListStandard64();
+            }
             return Slice(startIndex, startIndex + length - 1L);
         }
 
