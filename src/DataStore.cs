@@ -596,7 +596,7 @@ public abstract class IndexList : IList, IEnumerable<int>
         }
         else if (value is IList)
         {
-            foreach (int j in value as IList)
+            foreach (int j in value == this ? Copy() : value as IList)
             {
                 AppendIndex(j);
             }
